@@ -53,14 +53,13 @@ foreach (var trigger in new[] { Host.SpawnTrigger("RecordPlayerContainer", "stoc
 
 public static class Host
 {
-    public static GameObject LoadPlugins()
+    public static void LoadPlugins()
     {
         var manager = new GameObject("BepInEx_Manager");
         manager.AddComponent<FNaFEndoCoilhead.Plugin>();
         manager.AddComponent<FreddyBracken.Plugin>();
         manager.AddComponent<MouseBind.Plugin>();
         manager.AddComponent<MusicPlus.Base>();
-        return manager;
     }
 
     public static SpringManAI SpawnCoilhead()
