@@ -1,4 +1,5 @@
-// Stand-in for Unity's web requests (not Unity itself): a request reads the local file it names.
+// Stand-in for Unity's web requests (not Unity itself): a request reads the local file it names;
+// a file that does not start as a RIFF file gives no audio.
 using System;
 using System.IO;
 
@@ -6,7 +7,7 @@ namespace UnityEngine.Networking
 {
     public class UnityWebRequest
     {
-        public enum Result { InProgress, Success, ConnectionError }
+        public enum Result { InProgress, Success, ConnectionError, DataProcessingError }
 
         internal string uri;
 
@@ -17,8 +18,8 @@ namespace UnityEngine.Networking
         {
             try
             {
-                File.ReadAllBytes(uri);
-                result = Result.Success;
+                var bytes = File.ReadAllBytes(uri);
+                result = bytes.AsSpan().StartsWith("RIFF"u8) ? Result.Success : Result.DataProcessingError;
             }
             catch (Exception)
             {
@@ -35,6 +36,6 @@ namespace UnityEngine.Networking
 
     public static class DownloadHandlerAudioClip
     {
-        public static AudioClip GetContent(UnityWebRequest www) => new AudioClip();
+        public static AudioClip GetContent(UnityWebRequest www) => www.result == UnityWebRequest.Result.Success ? new AudioClip() : null;
     }
 }

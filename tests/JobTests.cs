@@ -7,16 +7,17 @@ using UnityEngine.InputSystem;
 using Xunit;
 
 // Each test runs against the plug-ins as the start loads them, once, from a working directory
-// whose config folder holds two record player files, a file that is no .wav, and one boombox song.
+// whose config folder holds two record player files, a file that is no .wav, a .wav that is no
+// audio, and one boombox song.
 public class JobTests
 {
     static JobTests()
     {
         Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory().FullName);
-        foreach (var file in new[] { "Record_Player_Sounds/b.wav", "Record_Player_Sounds/a.wav", "Record_Player_Sounds/notes.txt", "Boombox_Sounds/song.wav" })
+        foreach (var file in new[] { "Record_Player_Sounds/b.wav", "Record_Player_Sounds/a.wav", "Record_Player_Sounds/notes.txt", "Record_Player_Sounds/broken.wav", "Boombox_Sounds/song.wav" })
         {
             Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine("BepInEx/config", file)));
-            File.WriteAllText(Path.Combine("BepInEx/config", file), "RIFF");
+            File.WriteAllText(Path.Combine("BepInEx/config", file), file.EndsWith("broken.wav") ? "no audio" : "RIFF");
         }
         Host.LoadPlugins();
     }

@@ -124,9 +124,9 @@ namespace MusicPlus
                     System.Threading.Thread.Sleep(100);
                 }
 
-                // Only connection errors are skipped; any other failed result still reaches
-                // GetContent below.
-                if (www.result == UnityWebRequest.Result.ConnectionError)
+                // A file that fails to load, whatever the error, is skipped, so only loaded clips
+                // reach GetContent below.
+                if (www.result != UnityWebRequest.Result.Success)
                 {
                     continue;
                 }
