@@ -5,7 +5,7 @@ using System.IO;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         public enum Result { InProgress, Success, ConnectionError, DataProcessingError }
 
@@ -27,6 +27,9 @@ namespace UnityEngine.Networking
             }
             isDone = true;
         }
+
+        // Holds no native memory here, so there is nothing to release.
+        public void Dispose() { }
     }
 
     public static class UnityWebRequestMultimedia

@@ -114,7 +114,7 @@ namespace MusicPlus
             {
                 // The path is rebuilt from the folder and file name, so only files directly in the
                 // folder are loaded, never subfolders.
-                UnityWebRequest www = UnityWebRequestMultimedia.GetAudioClip($"{path}{Path.DirectorySeparatorChar}{fInfo.Name}", AudioType.WAV);
+                using UnityWebRequest www = UnityWebRequestMultimedia.GetAudioClip($"{path}{Path.DirectorySeparatorChar}{fInfo.Name}", AudioType.WAV);
                 www.SendWebRequest();
 
                 // Blocks the loading thread, polling every 100 ms until the request finishes, so
