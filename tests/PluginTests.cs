@@ -9,9 +9,9 @@ using Xunit;
 // Each test runs against the plug-ins as the start loads them, once, from a working directory
 // whose config folder holds two record player files, a file that is no .wav, a .wav that is no
 // audio, and one boombox song.
-public class JobTests
+public class PluginTests
 {
-    static JobTests()
+    static PluginTests()
     {
         Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory().FullName);
         foreach (var file in new[] { "Record_Player_Sounds/b.wav", "Record_Player_Sounds/a.wav", "Record_Player_Sounds/notes.txt", "Record_Player_Sounds/broken.wav", "Boombox_Sounds/song.wav" })
